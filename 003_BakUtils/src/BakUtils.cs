@@ -541,7 +541,7 @@ public class AppSettings {
         private bool CheckListDirectories(ref string mesajEroare, bool bPasiv, bool bVerifFolder) {
             FtpWebRequest request;
             if (bVerifFolder)
-                request = (FtpWebRequest)WebRequest.Create("ftp://" + this.ftpServer + ":" + this.ftpPort.ToString() + "/" + this.folder);
+                request = (FtpWebRequest)WebRequest.Create("ftp://" + this.ftpServer + ":" + this.ftpPort.ToString() + "/" + this.folder + "/");
             else
                 request = (FtpWebRequest)WebRequest.Create("ftp://" + this.ftpServer + ":" + this.ftpPort.ToString());
             request.Method = WebRequestMethods.Ftp.ListDirectoryDetails;
@@ -637,9 +637,9 @@ public class AppSettings {
 #endregion
 #region Crypto operations
     public class Crypto {
-        private string publicKey = "RSA_PUBLIC_KEY_XML_PLACEHOLDER";
+        private string publicKey = "<RSAKeyValue><Modulus>hMIOAccLcRZkSW0Q8qPBD2FZr5jkFL/+r3ruy+qYZLOS+eW7woNLv4UmxgoSnvr/PwcA7BZTWmurHKzglFsRcAIAkD4w96qQhKR2TEzxjD4dQfocUTqUpgosVHGGvgUFAsFSIAJQn7bNyIvxIKZkSCa3GVvNEThJqwgO/+D8Iqs=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
 
-        private string privateKey = "RSA_PRIVATE_KEY_XML_PLACEHOLDER";
+        private string privateKey = "<RSAKeyValue><Modulus>hMIOAccLcRZkSW0Q8qPBD2FZr5jkFL/+r3ruy+qYZLOS+eW7woNLv4UmxgoSnvr/PwcA7BZTWmurHKzglFsRcAIAkD4w96qQhKR2TEzxjD4dQfocUTqUpgosVHGGvgUFAsFSIAJQn7bNyIvxIKZkSCa3GVvNEThJqwgO/+D8Iqs=</Modulus><Exponent>AQAB</Exponent><P>oDl1x/pE4Qi0wsN0FgbUH5uADwICpUBZmYTu/8bBGdrWnri+r8kiICkXs97qPnzT3l51zIVKTdKo0PaVBUbHTQ==</P><Q>1B2C8+W7aou0mXZoDV53BS9I43otRerGPI9cCxsvFCKWy1y+gcq21QKX/CMJ7DpLsI8phFOD0x8IL4lh7p9F1w==</Q><DP>HYm6Tv2yiRID0QwbcJwdqx4Nw7aJKlHsssKxFPJdUxjnDCfe76VS5z7sIbrs0ExO+uXLLcM86Y/2k1+CJZDg2Q==</DP><DQ>eLyzpZDGtUcAbbnwUGvM466elp0c2Adi/2W6xreafKOTof4QkmCI4YawbFylcUldfAqBX0kKaEnppuVUUTdn0Q==</DQ><InverseQ>PsH5iBgISwMUSN+94Uvs0E2uEd+sKpn4wFdIiux7Z2g6SsxC5/SsoT/T9PKvkJoDBjITa6CbxCz57gVl2LRmog==</InverseQ><D>cpG94M7UEv5OAgf77kpf3FQZQC9j9nxS4UHoP1bvuUg3+S3Hwe/pORlCAvrCYy0dhlkW9Ke3u3rbqt2O2rlU6+GZkEVIdpMkYq8OaYWRosSlpglsqhKMcOMYM1S/uVxvEPS+QYx+vdBxgZ6cY/k/0J5do9M8RYIpzH8lc4CX5HE=</D></RSAKeyValue>";
         /// <summary>
         /// encrypt a string
         /// </summary>
