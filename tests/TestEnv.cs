@@ -1,5 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace BackEnd.Tests
 {
@@ -17,6 +23,30 @@ namespace BackEnd.Tests
         public const string SmtpServer = "127.0.0.1";
         public const string MailDir = "/tmp/backend-mail";
         public const string TempShare = "bakshare";
+
+        public const string SqlLogin = "sa";
+        public const string SqlPassword = "Backup#2026";
+        public const string SqlServer = "127.0.0.1,14331";
+        /// <summary>The database that the SQL Server stand-in holds, named anew for each test run.</summary>
+        public static readonly string Database = "Sales" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        public static readonly string SqlData = NewFolder();
+        static Process sqlServer;
+
+        /// <summary>Starts the SQL Server stand-in once, on a data folder that holds Database.</summary>
+        public static void StartSqlServer()
+        {
+            if (sqlServer != null)
+                return;
+            File.WriteAllBytes(Path.Combine(SqlData, Database + ".mdf"), Guid.NewGuid().ToByteArray());
+            sqlServer = Process.Start(new ProcessStartInfo("mono",
+                "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe") + "\" \"" + SqlData + "\" " + SqlLogin + " \"" + SqlPassword + "\" 14331")
+            { UseShellExecute = false });
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => sqlServer.Kill();
+            for (int i = 0; i < 100; i++)
+            {
+                try { new TcpClient("127.0.0.1", 14331).Close(); return; } catch (SocketException) { Thread.Sleep(100); }
+            }
+        }
 
         public static string NewFolder()
         {
