@@ -26,7 +26,8 @@ namespace BackEnd.Tests
 
         public const string SqlLogin = "sa";
         public const string SqlPassword = "Backup#2026";
-        public const string SqlServer = "127.0.0.1,14331";
+        static readonly int sqlPort = FreePort();
+        public static readonly string SqlServer = "127.0.0.1," + sqlPort;
         /// <summary>The database that the SQL Server stand-in holds, named anew for each test run.</summary>
         public static readonly string Database = "Sales" + Guid.NewGuid().ToString("N").Substring(0, 8);
         public static readonly string SqlData = NewFolder();
@@ -39,13 +40,23 @@ namespace BackEnd.Tests
                 return;
             File.WriteAllBytes(Path.Combine(SqlData, Database + ".mdf"), Guid.NewGuid().ToByteArray());
             sqlServer = Process.Start(new ProcessStartInfo("mono",
-                "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe") + "\" \"" + SqlData + "\" " + SqlLogin + " \"" + SqlPassword + "\" 14331")
+                "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe") + "\" \"" + SqlData + "\" " + SqlLogin + " \"" + SqlPassword + "\" " + sqlPort)
             { UseShellExecute = false });
             AppDomain.CurrentDomain.ProcessExit += (s, e) => sqlServer.Kill();
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => sqlServer.Kill();
             for (int i = 0; i < 100; i++)
             {
-                try { new TcpClient("127.0.0.1", 14331).Close(); return; } catch (SocketException) { Thread.Sleep(100); }
+                try { new TcpClient("127.0.0.1", sqlPort).Close(); return; } catch (SocketException) { Thread.Sleep(100); }
             }
+        }
+
+        static int FreePort()
+        {
+            TcpListener l = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
         }
 
         public static string NewFolder()

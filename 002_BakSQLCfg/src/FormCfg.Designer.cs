@@ -296,6 +296,7 @@ namespace BakSQLCfg
       this.treeViewListDatabases.Name = "treeViewListDatabases";
       this.treeViewListDatabases.Size = new System.Drawing.Size(220, 336);
       this.treeViewListDatabases.TabIndex = 2;
+      this.treeViewListDatabases.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.treeViewListDatabases_AfterCheck);
       // 
       // label7
       // 

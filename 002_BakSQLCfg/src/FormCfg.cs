@@ -659,6 +659,10 @@ namespace BakSQLCfg
     {
       if (listViewJobs.SelectedItems.Count == 0)
         return;
+      // Each list item's Tag holds the job id set in IncarcaListaJoburiInListView, not its
+      // position in the list.
+      // Read before a save below reloads the list and clears its selection.
+      int idJob = Convert.ToInt32(listViewJobs.SelectedItems[0].Tag);
       if (stare != StariType.inactiv)
       {
         if ((stare == StariType.newJob) || (stare == StariType.EditJob))
@@ -690,9 +694,6 @@ namespace BakSQLCfg
         }
       }
 
-      // Each list item's Tag holds the job id set in IncarcaListaJoburiInListView, not its
-      // position in the list.
-      int idJob = Convert.ToInt32(listViewJobs.SelectedItems[0].Tag);
       bool bFound = false;
       foreach (JobType job in listJobs)
         if (job.id == idJob)
@@ -964,6 +965,8 @@ namespace BakSQLCfg
     {
       if (listViewJobs.SelectedItems.Count == 0)
         return;
+      // Read before a save below reloads the list and clears its selection.
+      int idJob = Convert.ToInt32(listViewJobs.SelectedItems[0].Tag);
       if (stare != StariType.inactiv)
       {
         if ((stare == StariType.newJob) || (stare == StariType.EditJob))
@@ -993,7 +996,6 @@ namespace BakSQLCfg
         }
       }
 
-      int idJob = Convert.ToInt32(listViewJobs.SelectedItems[0].Tag);
       bool bFound = false;
       int idx = 0;
       foreach (JobType job in listJobs)
@@ -1190,6 +1192,8 @@ namespace BakSQLCfg
 
       if (listViewJobs.SelectedItems.Count == 0)
         return;
+      // Read before a save below reloads the list and clears its selection.
+      int idJob = Convert.ToInt32(listViewJobs.SelectedItems[0].Tag);
       if (stare != StariType.inactiv)
       {
         if ((stare == StariType.newJob) || (stare == StariType.EditJob))
@@ -1219,7 +1223,6 @@ namespace BakSQLCfg
         }
       }
 
-      int idJob = Convert.ToInt32(listViewJobs.SelectedItems[0].Tag);
       bool bFound = false;
       foreach (JobType job in listJobs)
         if (job.id == idJob)
