@@ -1,0 +1,55 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Management;
+using System.Threading;
+using System.Windows.Forms;
+using BakSQLCfg;
+using BakUtils;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    public class ActivationAndServiceTests
+    {
+        [Fact]
+        public void ActivationShowsTheEncryptedAdministratorSid()
+        {
+            FormActivation f = new FormActivation();
+            CfgTests.Call(f, "FormActivation_Load", null, EventArgs.Empty);
+            string id = CfgTests.Get<TextBox>(f, "textBoxComputerID").Text;
+
+            ManagementObject root = new ManagementObjectSearcher("SELECT * from Win32_UserAccount").Get()
+                .Cast<ManagementObject>().Single(a => (string)a["Name"] == "root");
+            Assert.EndsWith("-500", (string)root["sid"]);
+            Assert.Equal((string)root["sid"], new Crypto().DecryptString(id));
+        }
+
+        static int Pid(string lockFile)
+        {
+            for (int i = 0; i < 100 && !File.Exists(lockFile); i++)
+                Thread.Sleep(100);
+            return int.Parse(File.ReadAllText(lockFile).Trim());
+        }
+
+        [Fact]
+        public void RestartServiceStopsAndStartsTheService()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string lockFile = Path.Combine(Path.GetTempPath(), "BackupBD.exe.lock");
+            Process.Start(new ProcessStartInfo("mono-service", "-d:\"" + bin + "\" \"" + Path.Combine(bin, "BackupBD.exe") + "\"")
+                { UseShellExecute = false }).WaitForExit();
+            int before = Pid(lockFile);
+
+            CfgTests.Call(new FormCfg(), "restartServiceToolStripMenuItem_Click", null, EventArgs.Empty);
+            int after = Pid(lockFile);
+            Assert.NotEqual(before, after);
+            Assert.True(Directory.Exists("/proc/" + after));
+
+            Process.Start(new ProcessStartInfo("kill", after.ToString()) { UseShellExecute = false }).WaitForExit();
+            for (int i = 0; i < 150 && File.Exists(lockFile); i++)
+                Thread.Sleep(100);
+        }
+    }
+}
