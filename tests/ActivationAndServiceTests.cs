@@ -30,6 +30,8 @@ namespace BackEnd.Tests
         {
             for (int i = 0; i < 100 && !File.Exists(lockFile); i++)
                 Thread.Sleep(100);
+            // mono-service takes SIGTERM as a stop only once it has started the service.
+            Thread.Sleep(2000);
             return int.Parse(File.ReadAllText(lockFile).Trim());
         }
 

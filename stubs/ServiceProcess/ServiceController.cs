@@ -64,6 +64,9 @@ namespace System.ServiceProcess
 
         public void Start()
         {
+            // mono-service does not start while the lock file of a service that died is left.
+            if (Status == ServiceControllerStatus.Stopped)
+                File.Delete(LockFile);
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             ProcessStartInfo psi = new ProcessStartInfo("mono-service",
                 "-d:\"" + folder + "\" \"" + Path.Combine(folder, ServiceName + ".exe") + "\"");
