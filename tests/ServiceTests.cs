@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using BakUtils;
 using BackupBD;
@@ -34,6 +35,17 @@ namespace BackEnd.Tests
             Assert.Equal(today.AddDays(2), NextSlot(todayBit | inTwoDaysBit, 0, 0));
             // Passed today and only today ticked: the same weekday next week.
             Assert.Equal(today.AddDays(7), NextSlot(todayBit, 0, 0));
+        }
+
+        [Fact]
+        public void JobsFileWithNoJobsStartsNoWorker()
+        {
+            string dir = TestEnv.NewFolder();
+            File.WriteAllText(Path.Combine(dir, "BackupJobs.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<JobElement />");
+            Directory.SetCurrentDirectory(dir);
+            ServiceBakBD service = new ServiceBakBD();
+            typeof(ServiceBakBD).GetMethod("LoadJobs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
+            Assert.Empty(CfgTests.Get<System.Collections.Generic.List<System.Threading.Thread>>(service, "listThreads"));
         }
     }
 }

@@ -189,6 +189,10 @@ namespace BackupBD
 			}
 
 			// se incarca job-urile
+			// A file with no jobs (the config program writes one when the last job is removed)
+			// starts no worker.
+			if (myJob.Items == null)
+				return;
 			Crypto MyCrypto = new Crypto();
 			int MaxPlanID = 0;
 			// The job count is capped by the value from chkNumberJobs. Extra jobs in the file are
