@@ -26,9 +26,9 @@ namespace BakSQLCfg
       MinimizeBox = false;
       StartPosition = FormStartPosition.CenterParent;
       ClientSize = new Size(420, 160);
-      textBoxUserName = AddField("User name", 12);
-      textBoxUserCode = AddField("User code", 40);
-      textBoxComputerID = AddField("Computer ID", 68);
+      textBoxUserName = FormConnSQL.AddField(this, "User name", 12, 308);
+      textBoxUserCode = FormConnSQL.AddField(this, "User code", 40, 308);
+      textBoxComputerID = FormConnSQL.AddField(this, "Computer ID", 68, 308);
       textBoxComputerID.ReadOnly = true;
 
       Button buttonSave = new Button();
@@ -44,20 +44,6 @@ namespace BakSQLCfg
       Controls.Add(buttonClose);
       CancelButton = buttonClose;
       Load += new EventHandler(FormActivation_Load);
-    }
-
-    private TextBox AddField(string label, int y)
-    {
-      Label l = new Label();
-      l.Text = label;
-      l.Location = new Point(12, y + 3);
-      l.AutoSize = true;
-      TextBox t = new TextBox();
-      t.Location = new Point(100, y);
-      t.Size = new Size(308, 20);
-      Controls.Add(l);
-      Controls.Add(t);
-      return t;
     }
 
     private void FormActivation_Load(object sender, EventArgs e)

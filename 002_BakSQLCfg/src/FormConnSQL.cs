@@ -24,19 +24,19 @@ namespace BakSQLCfg
       MaximizeBox = false;
       MinimizeBox = false;
       StartPosition = FormStartPosition.CenterParent;
-      ClientSize = new Size(320, 130);
-      textBoxServer = AddField("Server", 12);
-      textBoxUser = AddField("User", 40);
-      textBoxPassword = AddField("Password", 68);
+      ClientSize = new Size(330, 130);
+      textBoxServer = AddField(this, "Server", 12, 218);
+      textBoxUser = AddField(this, "User", 40, 218);
+      textBoxPassword = AddField(this, "Password", 68, 218);
       textBoxPassword.PasswordChar = '*';
 
       Button buttonOK = new Button();
       buttonOK.Text = "OK";
-      buttonOK.Location = new Point(152, 98);
+      buttonOK.Location = new Point(162, 98);
       buttonOK.Click += new EventHandler(buttonOK_Click);
       Button buttonCancel = new Button();
       buttonCancel.Text = "Cancel";
-      buttonCancel.Location = new Point(236, 98);
+      buttonCancel.Location = new Point(246, 98);
       buttonCancel.DialogResult = DialogResult.Cancel;
       Controls.Add(buttonOK);
       Controls.Add(buttonCancel);
@@ -44,18 +44,19 @@ namespace BakSQLCfg
       CancelButton = buttonCancel;
     }
 
-    private TextBox AddField(string label, int y)
+    /// <summary>Adds one row of a dialog, a label and its text box; the dialogs here share it.</summary>
+    internal static TextBox AddField(Form form, string label, int y, int width)
     {
       Label l = new Label();
       l.Text = label;
       l.Location = new Point(12, y + 3);
       l.AutoSize = true;
       TextBox t = new TextBox();
-      t.Name = "textBox" + label;
-      t.Location = new Point(90, y);
-      t.Size = new Size(218, 20);
-      Controls.Add(l);
-      Controls.Add(t);
+      t.Name = "textBox" + label.Replace(" ", "");
+      t.Location = new Point(100, y);
+      t.Size = new Size(width, 20);
+      form.Controls.Add(l);
+      form.Controls.Add(t);
       return t;
     }
 
