@@ -119,6 +119,33 @@ namespace BackEnd.Tests
             Call(f, "toolStripButtonConnectSrv_Click", null, EventArgs.Empty);
         }
 
+        static void EditSettings(Form d, string smtpServer, string password, string button)
+        {
+            AppSettings edited = (AppSettings)d.Controls.OfType<PropertyGrid>().Single().SelectedObject;
+            edited.SMTPServer = smtpServer;
+            edited.EMailExpeditorPassword = password;
+            Click(d, button);
+        }
+
+        [Fact]
+        public void SettingsOkSavesTheEncryptedPasswordAndCancelKeepsTheSettings()
+        {
+            FormCfg f = new FormCfg();
+            Answer(d => EditSettings(d, "smtp.example.test", "mail-secret", "OK"));
+            Call(f, "settingsToolStripMenuItem_Click", null, EventArgs.Empty);
+            AppSettings saved;
+            using (StreamReader r = new StreamReader("AppSettings.xml"))
+                saved = (AppSettings)new XmlSerializer(typeof(AppSettings)).Deserialize(r);
+            Assert.Equal("smtp.example.test", saved.SMTPServer);
+            Assert.Equal("mail-secret", new Crypto().DecryptString(saved.EMailExpeditorPassword));
+            Assert.Equal("mail-secret", Get<AppSettings>(f, "appSettings").EMailExpeditorPassword);
+
+            Answer(d => EditSettings(d, "other.example.test", "changed", "Cancel"));
+            Call(f, "settingsToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal("smtp.example.test", Get<AppSettings>(f, "appSettings").SMTPServer);
+            Assert.Equal("mail-secret", Get<AppSettings>(f, "appSettings").EMailExpeditorPassword);
+        }
+
         [Fact]
         public void LoadKeepsTheUnlicensedLimits()
         {
