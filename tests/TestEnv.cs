@@ -42,7 +42,6 @@ namespace BackEnd.Tests
             sqlServer = Process.Start(new ProcessStartInfo("mono",
                 "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe") + "\" \"" + SqlData + "\" " + SqlLogin + " \"" + SqlPassword + "\" " + sqlPort)
             { UseShellExecute = false });
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => sqlServer.Kill();
             AppDomain.CurrentDomain.DomainUnload += (s, e) => sqlServer.Kill();
             for (int i = 0; i < 100; i++)
             {
