@@ -53,5 +53,30 @@ namespace BackEnd.Tests
             for (int i = 0; i < 150 && File.Exists(lockFile); i++)
                 Thread.Sleep(100);
         }
+
+        [Fact]
+        public void RestartTellsOfAServiceThatDoesNotStart()
+        {
+            // Without BackupBD.exe beside the program mono-service starts nothing, so the service stays stopped.
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackupBD.exe");
+            string lockFile = Path.Combine(Path.GetTempPath(), "BackupBD.exe.lock");
+            File.Move(exe, exe + ".off");
+            bool told = false;
+            try
+            {
+                // Should the restart wait with no end, a live pid in the lock file ends it after 90 s.
+                using (new System.Threading.Timer(_ => File.WriteAllText(lockFile, Process.GetCurrentProcess().Id.ToString()), null, 90000, Timeout.Infinite))
+                {
+                    CfgTests.Answer(d => { told = true; CfgTests.Click(d, "OK"); });
+                    CfgTests.Call(new FormCfg(), "restartServiceToolStripMenuItem_Click", null, EventArgs.Empty);
+                }
+            }
+            finally
+            {
+                File.Move(exe + ".off", exe);
+                File.Delete(lockFile);
+            }
+            Assert.True(told);
+        }
     }
 }

@@ -79,6 +79,17 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void EmptyMailRecipientFailsTheRunButKeepsTheCopies()
+        {
+            JobType job = Job(TestEnv.Database, TestEnv.NewFolder());
+            job.EmailDestinatar = "";
+            bool partial;
+            Assert.False(new ExecBak().PerformBackup(job, Settings(), out partial));
+            Assert.True(partial);
+            Assert.Empty(Directory.GetFiles("/" + Dns.GetHostName() + "/" + TestEnv.TempShare, TestEnv.Database + "*"));
+        }
+
+        [Fact]
         public void MissingDatabaseFailsAndLogsTheError()
         {
             DateTime start = DateTime.Now;

@@ -167,6 +167,9 @@ namespace BackEnd.Tests
         {
             FormCfg f = new FormCfg();
             Call(f, "toolStripButtonAddJob_Click", null, EventArgs.Empty);
+            // Yes to saving on close before connecting to a server is refused with a message.
+            Answer(Press("Yes"), Press("OK"));
+            Call(f, "toolStripButtonClose_Click", null, EventArgs.Empty);
             Connect(f);
             TreeNode db = Get<TreeView>(f, "treeViewListDatabases").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == TestEnv.Database);
             db.Checked = true;
@@ -220,6 +223,32 @@ namespace BackEnd.Tests
             Assert.Empty(Get<List<JobType>>(f, "listJobs"));
             Assert.Empty(Get<ListView>(f, "listViewJobs").Items);
             Assert.Null(ReadJobs().Items);
+        }
+
+        [Fact]
+        public void RefusedSavesKeepTheStoredJobAndTheEdits()
+        {
+            WriteJobs(StoredJob(4, TestEnv.Database));
+            FormCfg f = Loaded();
+            ListView list = Get<ListView>(f, "listViewJobs");
+            Assert.NotEqual(IntPtr.Zero, list.Handle);
+            list.Items[0].Selected = true;
+            Call(f, "toolStripButtonJobEdit_Click", null, EventArgs.Empty);
+
+            // A bad port refuses the save; the stored FTP values are not checked in its place.
+            Get<CheckBox>(f, "checkBoxMon").Checked = true;
+            Get<TextBox>(f, "textBoxPort").Text = "-5";
+            Answer(Press("OK"));
+            Call(f, "toolStripButtonSaveJob_Click", null, EventArgs.Empty);
+            Assert.Equal((int)DaySchedule.Friday, ReadJobs().Items[0].Schedule);
+
+            // Yes to saving on close, refused for want of a weekday, keeps the edits on screen.
+            Get<TextBox>(f, "textBoxPort").Text = TestEnv.FtpPort.ToString();
+            Get<CheckBox>(f, "checkBoxMon").Checked = false;
+            Get<CheckBox>(f, "checkBoxFri").Checked = false;
+            Answer(Press("Yes"), Press("OK"));
+            Call(f, "toolStripButtonClose_Click", null, EventArgs.Empty);
+            Assert.Equal(TestEnv.FtpFolder, Get<TextBox>(f, "textBoxFolder").Text);
         }
 
         [Fact]

@@ -9,11 +9,12 @@ namespace BackEnd.Tests
 {
     public class ServiceTests
     {
+        static readonly MethodInfo getSlot = typeof(ServiceBakBD).GetMethod("GetTimpPanaLaBackup", BindingFlags.NonPublic | BindingFlags.Static);
+
         static DateTime NextSlot(int schedule, int hour, int minute)
         {
-            MethodInfo m = typeof(ServiceBakBD).GetMethod("GetTimpPanaLaBackup", BindingFlags.NonPublic | BindingFlags.Static);
             object[] args = { schedule, new DateTime(2000, 1, 1, hour, minute, 0), null };
-            Assert.True((bool)m.Invoke(null, args));
+            Assert.True((bool)getSlot.Invoke(null, args));
             return (DateTime)args[2];
         }
 
@@ -35,6 +36,8 @@ namespace BackEnd.Tests
             Assert.Equal(today.AddDays(2), NextSlot(todayBit | inTwoDaysBit, 0, 0));
             // Passed today and only today ticked: the same weekday next week.
             Assert.Equal(today.AddDays(7), NextSlot(todayBit, 0, 0));
+            // No weekday ticked: no slot, the worker asks again a minute later.
+            Assert.False((bool)getSlot.Invoke(null, new object[] { 0, today, null }));
         }
 
         [Fact]

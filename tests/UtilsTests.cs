@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using BakUtils;
 using Xunit;
 
@@ -33,6 +34,30 @@ namespace BackEnd.Tests
             Assert.True(ftp.CheckDirectory(out err), err);
             ftp.folder = "no-such-folder";
             Assert.False(ftp.CheckDirectory(out err));
+        }
+
+        [Fact]
+        public void FtpSendsAFileOver2GiB()
+        {
+            string file = Path.Combine(TestEnv.NewFolder(), "Large.bk");
+            using (FileStream f = File.Create(file))
+                f.SetLength((1L << 31) + 1);
+            FTPOps ftp = new FTPOps();
+            ftp.ftpServer = TestEnv.FtpServer;
+            ftp.ftpPort = TestEnv.FtpPort;
+            ftp.ftpUser = TestEnv.FtpUser;
+            ftp.ftpPassword = TestEnv.FtpPassword;
+            string err;
+            try
+            {
+                Assert.True(ftp.SendFileOverFTP(file, out err), err);
+                Assert.Equal((1L << 31) + 1, new FileInfo(Path.Combine(TestEnv.FtpHome, "Large.bk")).Length);
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(Path.Combine(TestEnv.FtpHome, "Large.bk"));
+            }
         }
 
         [Fact]

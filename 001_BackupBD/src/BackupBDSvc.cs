@@ -126,9 +126,10 @@ namespace BackupBD
 
 		private void LoadAppSettings()
 		{
+			StreamReader myStreamReader = null;
 			try
 			{
-				StreamReader myStreamReader = new StreamReader("AppSettings.xml");
+				myStreamReader = new StreamReader("AppSettings.xml");
 				XmlSerializer serializer = new XmlSerializer(typeof(AppSettings));
 				appSettings = (AppSettings)serializer.Deserialize(myStreamReader);
 
@@ -143,6 +144,8 @@ namespace BackupBD
 			}
 			catch (Exception e)
 			{
+				if (myStreamReader != null)
+					myStreamReader.Close();
 				ExecBak.WriteToLog(e.Message, System.Diagnostics.EventLogEntryType.Error);
 				appSettings = new AppSettings();
 				appSettings.DefaultFTPFolder = "";
@@ -168,7 +171,7 @@ namespace BackupBD
 			int sqlNrDatabasesLicense = LicenseData.chkNumberDatabases();
 			int nrDBsCopiate = 0;
 
-			StreamReader myStreamReader;
+			StreamReader myStreamReader = null;
 			XmlSerializer xmlReader;
 			JobElement myJob;
 
@@ -182,6 +185,8 @@ namespace BackupBD
 			}
 			catch (Exception e)
 			{
+				if (myStreamReader != null)
+					myStreamReader.Close();
 				ExecBak.WriteToLog(e.Message, System.Diagnostics.EventLogEntryType.Error);
 				// If the jobs file cannot be read, no worker starts, but the service keeps
 				// running.
@@ -277,8 +282,8 @@ namespace BackupBD
 				ret = GetTimpPanaLaBackup(j.schedule, j.timeSchedule, out tExact);
 				if (!ret)
 				{
-					// This is reached only when the semaphore timed out. It waits one minute
-					// before trying again, unless a stop is signalled first.
+					// This is reached when the job has no weekday or the semaphore timed out. It
+					// waits one minute before trying again, unless a stop is signalled first.
 					ret = setEvent.WaitOne(60000, false);
 					if (ret) return;
 					continue;
@@ -325,12 +330,16 @@ namespace BackupBD
 
 		/// <summary>
 		/// Finds the next backup moment for a weekday bit mask and a time of day, using only the
-		/// Hour and Minute of tBak. It returns false only when the semaphore is not obtained within
-		/// 10 seconds, and true in every other case, including after a caught exception.
+		/// Hour and Minute of tBak. It returns false when no weekday bit is set in schedule or the
+		/// semaphore is not obtained within 10 seconds, and true in every other case, including after
+		/// a caught exception.
 		/// </summary>
 		private static bool GetTimpPanaLaBackup(int schedule, DateTime tBak, out DateTime tExactBackup)
 		{
 			tExactBackup = DateTime.Now;
+
+			// A job with no weekday has no slot. The caller waits 60 seconds and then asks again.
+			if ((schedule & 0x7F) == 0) return false;
 
 			// On timeout the caller waits 60 seconds and then asks again.
 			bool bSem = sem.WaitOne(10 * 1000, false);
@@ -344,8 +353,8 @@ namespace BackupBD
 					tNow.Year, tNow.Month, tNow.Day,
 					tBak.Hour, tBak.Minute, 0
 					);
-				// This is the offset in days from today. With no day bit in schedule it stays -1,
-				// so the result falls on the previous day at the scheduled time.
+				// This is the offset in days from today. A day bit is set, so the search below
+				// always finds one.
 				int day_wk = -1;
 
 				// If today's slot has already passed, today is skipped. The search starts tomorrow

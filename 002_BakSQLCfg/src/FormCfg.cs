@@ -317,8 +317,10 @@ namespace BakSQLCfg
     /// <returns>true daca validare este cu succes</returns>
     private bool VerificaValiditateJob(bool bRunNow)
     {
-      // Copies the form into crJob first, so every check below sees what is on screen now.
-      CompleteazaValoriStructura();
+      // Copies the form into crJob first, so every check below sees what is on screen now. FTP
+      // values that SetFTPValues refuses end the check.
+      if (!CompleteazaValoriStructura())
+        return false;
 
       if ((crJob.databases == null) || (crJob.databases.GetLength(0)==0))
       {
@@ -358,7 +360,7 @@ namespace BakSQLCfg
       return true;
 
     }
-    private void CompleteazaValoriStructura()
+    private bool CompleteazaValoriStructura()
     {
       CompleteazaDatabases();
       if (checkBox_EnableLocalFolderBak.Checked)
@@ -375,7 +377,8 @@ namespace BakSQLCfg
       if (checkBox_FTPBackup.Checked)
       {
         crJob.enableSaveToFTP = true;
-        SetFTPValues();
+        if (!SetFTPValues())
+          return false;
       }
       else
       {
@@ -419,18 +422,18 @@ namespace BakSQLCfg
       // The whole picker value is stored, but only its hour and minute are written out and read
       // back.
       crJob.timeSchedule = dateTimePickerHour.Value;
-
+      return true;
     }
     private void CompleteazaDatabases()
     {
       int nrDB=0;
-      // Assumes the server root node exists, which CompleteazaListDatabases or
-      // CompleteazaControaleCuDateJob create before any save.
-      foreach (TreeNode nod in treeViewListDatabases.Nodes[0].Nodes)
-      {
-        if (nod.Checked)
-          nrDB++;
-      }
+      // Before a connection the tree has no server root node, and no database is counted.
+      if (treeViewListDatabases.Nodes.Count > 0)
+        foreach (TreeNode nod in treeViewListDatabases.Nodes[0].Nodes)
+        {
+          if (nod.Checked)
+            nrDB++;
+        }
       if (nrDB == 0)
       {
         crJob.databases = null;
@@ -589,7 +592,7 @@ namespace BakSQLCfg
     
     private void LoadJobsFromXML()
     {
-            StreamReader file;
+            StreamReader file = null;
       JobElement resXML;
       try
       {
@@ -601,6 +604,8 @@ namespace BakSQLCfg
       catch (Exception)
       {
         // A missing or unreadable job file leaves the list empty and maxID at 0.
+        if (file != null)
+          file.Close();
         return;
       }
 
@@ -680,7 +685,8 @@ namespace BakSQLCfg
           }
           else if (res == System.Windows.Forms.DialogResult.Yes)
           {
-            SalveazaJobInEditare();
+            if (!SalveazaJobInEditare())
+              return;
             crJob.Clean();
             CleanControls();
             stare = StariType.inactiv;
@@ -877,9 +883,10 @@ namespace BakSQLCfg
 
     private void LoadAppSettings()
     {
+      System.IO.StreamReader file = null;
       try
       {
-        System.IO.StreamReader file = new System.IO.StreamReader("AppSettings.xml");
+        file = new System.IO.StreamReader("AppSettings.xml");
         XmlSerializer reader = new XmlSerializer(typeof(AppSettings));
         appSettings=(AppSettings)reader.Deserialize(file);
         // An empty password is left as is instead of being passed to decryption.
@@ -892,6 +899,8 @@ namespace BakSQLCfg
       }
       catch (Exception)
       {
+        if (file != null)
+          file.Close();
         appSettings = new AppSettings();
         appSettings.DefaultFTPFolder = "";
         appSettings.DefaultFTPPort = 21;
@@ -928,8 +937,9 @@ namespace BakSQLCfg
           writer.Serialize(file, appSetNew);
           file.Close();
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+          MessageBox.Show("Settings not saved: " + ex.Message, titleMsgBox);
         }
       }
       frmSet.Dispose();
@@ -950,7 +960,8 @@ namespace BakSQLCfg
         }
         else if (res == System.Windows.Forms.DialogResult.Yes)
         {
-          SalveazaJobInEditare();
+          if (!SalveazaJobInEditare())
+            return;
           crJob.Clean();
           CleanControls();
           stare = StariType.inactiv;
@@ -982,7 +993,8 @@ namespace BakSQLCfg
           }
           else if (res == System.Windows.Forms.DialogResult.Yes)
           {
-            SalveazaJobInEditare();
+            if (!SalveazaJobInEditare())
+              return;
             crJob.Clean();
             CleanControls();
             stare = StariType.inactiv;
@@ -1110,10 +1122,13 @@ namespace BakSQLCfg
       sc.ServiceName = "BackupBD";
 
       
-      string status = sc.Status.ToString();
       Exception exc=null;
+      // A start that does not reach Running within this time is reported as an error.
+      TimeSpan timeout = TimeSpan.FromSeconds(30);
       try
       {
+        // Reading the status throws when the service is not installed.
+        string status = sc.Status.ToString();
         // First makes sure the service is stopped, waiting for a stop already under way. An error
         // here is kept but not shown, and the start attempt still runs.
         if (sc.Status != ServiceControllerStatus.Stopped)
@@ -1144,19 +1159,19 @@ namespace BakSQLCfg
           {
             case ServiceControllerStatus.Stopped:
               sc.Start();
-              sc.WaitForStatus(ServiceControllerStatus.Running);
+              sc.WaitForStatus(ServiceControllerStatus.Running, timeout);
               break;
             case ServiceControllerStatus.StopPending:
               sc.WaitForStatus(ServiceControllerStatus.Stopped);
               sc.Start();
-              sc.WaitForStatus(ServiceControllerStatus.Running);
+              sc.WaitForStatus(ServiceControllerStatus.Running, timeout);
               break;
             case ServiceControllerStatus.StartPending:
-              sc.WaitForStatus(ServiceControllerStatus.Running);
+              sc.WaitForStatus(ServiceControllerStatus.Running, timeout);
               break;
             default:
               sc.Start();
-              sc.WaitForStatus(ServiceControllerStatus.Running);
+              sc.WaitForStatus(ServiceControllerStatus.Running, timeout);
               break;
           }
         }
@@ -1209,7 +1224,8 @@ namespace BakSQLCfg
           }
           else if (res == System.Windows.Forms.DialogResult.Yes)
           {
-            SalveazaJobInEditare();
+            if (!SalveazaJobInEditare())
+              return;
             crJob.Clean();
             CleanControls();
             stare = StariType.inactiv;

@@ -597,24 +597,18 @@ public class AppSettings {
             request.KeepAlive = false;
             request.UseBinary = true;
             request.UsePassive = bPasiv;
+            FileStream streamSursa = null;
             try {
                 //citire din fisier:
-                FileStream streamSursa = File.OpenRead(csFisier);
-                byte[] buffer = new byte[streamSursa.Length];
-                streamSursa.Read(buffer, 0, Convert.ToInt32(streamSursa.Length));
+                // Read and sent in pieces of dimMaxBufferTransfer bytes, so a large file is never
+                // held in memory whole.
+                streamSursa = File.OpenRead(csFisier);
+                byte[] buffer = new byte[dimMaxBufferTransfer];
                 //scriere in ftp
                 Stream stm = request.GetRequestStream();
-                int ofset = 0;
-                int rest = Convert.ToInt32(streamSursa.Length);
-                while (true) {
-                    if (rest > dimMaxBufferTransfer) {
-                        stm.Write(buffer, ofset, dimMaxBufferTransfer);
-                        ofset = ofset + dimMaxBufferTransfer;
-                        rest = rest - dimMaxBufferTransfer;
-                    } else {
-                        stm.Write(buffer, ofset, rest);
-                        break;
-                    }
+                int citit;
+                while ((citit = streamSursa.Read(buffer, 0, dimMaxBufferTransfer)) > 0) {
+                    stm.Write(buffer, 0, citit);
                 }
                 stm.Close();
                 streamSursa.Close();
@@ -629,6 +623,8 @@ public class AppSettings {
                     return false;
                 }
             } catch (Exception ex) {
+                if (streamSursa != null)
+                    streamSursa.Close();
                 mesajEroare = mesajEroare + "\r\n" + ex.Message;
                 return false;
             }

@@ -13,7 +13,8 @@ namespace BakUtils
     public class ExecBak
     {
         /// <summary>
-        /// A new handle to the machine-wide named semaphore is created on each PerformBackup call.
+        /// A new handle to the machine-wide named semaphore is created on each PerformBackup call
+        /// and closed before it returns.
         /// </summary>
         private Semaphore sem;
 
@@ -33,10 +34,12 @@ namespace BakUtils
                     EventLog.CreateEventSource("BakSQLOverFTP", "BakSQLOverFTP");
                 }
 
-                EventLog eLog = new EventLog();
-                eLog.Source = "BakSQLOverFTP";
+                using (EventLog eLog = new EventLog())
+                {
+                    eLog.Source = "BakSQLOverFTP";
 
-                eLog.WriteEntry(mesaj, type);
+                    eLog.WriteEntry(mesaj, type);
+                }
             }
             catch (Exception)
             {
@@ -64,6 +67,7 @@ namespace BakUtils
             // release a slot it did not take.
             if (!sem.WaitOne(1000))
             {
+                sem.Close();
                 bPartialSuccess = false;
                 return false;
             }
@@ -73,8 +77,12 @@ namespace BakUtils
 
                 DateTime now=DateTime.Now;
 
-                string connectionString = "Data Source=" + job.sqlConnData.sqlServerName + ";User ID=\"" + job.sqlConnData.sqlUserName +
-                    "\";Password=\"" + job.sqlConnData.sqlPassword + "\";Connection Timeout=60";
+                SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder();
+                csb.DataSource = job.sqlConnData.sqlServerName;
+                csb.UserID = job.sqlConnData.sqlUserName;
+                csb.Password = job.sqlConnData.sqlPassword;
+                csb.ConnectTimeout = 60;
+                string connectionString = csb.ConnectionString;
 
                 
                 //we'll need a local working folder for the hack: BACKUP SQL DATABASE cannot specify a remote database backup file
@@ -241,6 +249,7 @@ namespace BakUtils
             {
                 // This runs on every path after WaitOne succeeded, so the slot is always freed.
                 sem.Release();
+                sem.Close();
             }
             return bRet;
         }
@@ -255,9 +264,11 @@ namespace BakUtils
             {
                 if (bLicentiat)
                 {
-                    ZipFile zip = new ZipFile();
-                    zip.AddFile(fileIn);
-                    zip.Save(fileZip);
+                    using (ZipFile zip = new ZipFile())
+                    {
+                        zip.AddFile(fileIn);
+                        zip.Save(fileZip);
+                    }
                 }
                 else
                     System.IO.File.Copy(fileIn, fileZip, true);
@@ -312,14 +323,15 @@ namespace BakUtils
             }
 
             //try sendind from local machine...
-            MailMessage mail1 = new MailMessage();
-            mail1.To.Add(destination);
-            mail1.From = new MailAddress("noreply@mailer.example");
-            mail1.Subject = "Backup SQL";
-            mail1.Body = mesaj;
-
             try
             {
+                // A recipient that is empty or not an address throws here, and is reported below.
+                MailMessage mail1 = new MailMessage();
+                mail1.To.Add(destination);
+                mail1.From = new MailAddress("noreply@mailer.example");
+                mail1.Subject = "Backup SQL";
+                mail1.Body = mesaj;
+
                 SmtpClient smtpClient = new SmtpClient(System.Net.Dns.GetHostName());
                 smtpClient.Credentials = System.Net.CredentialCache.DefaultNetworkCredentials;
 

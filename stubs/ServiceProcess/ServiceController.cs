@@ -76,5 +76,16 @@ namespace System.ServiceProcess
             while (Status != desiredStatus)
                 Thread.Sleep(250);
         }
+
+        public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
+        {
+            DateTime end = DateTime.Now + timeout;
+            while (Status != desiredStatus)
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException("Service " + ServiceName + " did not reach the status " + desiredStatus + " in time.");
+                Thread.Sleep(250);
+            }
+        }
     }
 }
