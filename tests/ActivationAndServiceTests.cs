@@ -26,7 +26,10 @@ namespace BackEnd.Tests
             Assert.Equal((string)root["sid"], new Crypto().DecryptString(id));
         }
 
-        static int Pid(string lockFile)
+        static readonly string bin = AppDomain.CurrentDomain.BaseDirectory;
+        static readonly string lockFile = Path.Combine(Path.GetTempPath(), "BackupBD.exe.lock");
+
+        static int Pid()
         {
             for (int i = 0; i < 100 && !File.Exists(lockFile); i++)
                 Thread.Sleep(100);
@@ -38,14 +41,12 @@ namespace BackEnd.Tests
         [Fact]
         public void RestartServiceStopsAndStartsTheService()
         {
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            string lockFile = Path.Combine(Path.GetTempPath(), "BackupBD.exe.lock");
             Process.Start(new ProcessStartInfo("mono-service", "-d:\"" + bin + "\" \"" + Path.Combine(bin, "BackupBD.exe") + "\"")
                 { UseShellExecute = false }).WaitForExit();
-            int before = Pid(lockFile);
+            int before = Pid();
 
             CfgTests.Call(new FormCfg(), "restartServiceToolStripMenuItem_Click", null, EventArgs.Empty);
-            int after = Pid(lockFile);
+            int after = Pid();
             Assert.NotEqual(before, after);
             Assert.True(Directory.Exists("/proc/" + after));
 
@@ -58,8 +59,7 @@ namespace BackEnd.Tests
         public void RestartTellsOfAServiceThatDoesNotStart()
         {
             // Without BackupBD.exe beside the program mono-service starts nothing, so the service stays stopped.
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackupBD.exe");
-            string lockFile = Path.Combine(Path.GetTempPath(), "BackupBD.exe.lock");
+            string exe = Path.Combine(bin, "BackupBD.exe");
             File.Move(exe, exe + ".off");
             bool told = false;
             try

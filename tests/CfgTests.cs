@@ -198,14 +198,21 @@ namespace BackEnd.Tests
             Assert.Single(Get<ListView>(f, "listViewJobs").Items);
         }
 
-        [Fact]
-        public void ViewEditAndRemoveActOnTheSelectedJob()
+        /// <summary>FormCfg loaded with one stored job, id 4, selected in the job list.</summary>
+        FormCfg LoadedWithStoredJobSelected()
         {
             WriteJobs(StoredJob(4, TestEnv.Database));
             FormCfg f = Loaded();
             ListView list = Get<ListView>(f, "listViewJobs");
             Assert.NotEqual(IntPtr.Zero, list.Handle);
             list.Items[0].Selected = true;
+            return f;
+        }
+
+        [Fact]
+        public void ViewEditAndRemoveActOnTheSelectedJob()
+        {
+            FormCfg f = LoadedWithStoredJobSelected();
 
             Call(f, "toolStripButtonViewJob_Click", null, EventArgs.Empty);
             Assert.Equal(4, Get<JobType>(f, "crJob").id);
@@ -228,11 +235,7 @@ namespace BackEnd.Tests
         [Fact]
         public void RefusedSavesKeepTheStoredJobAndTheEdits()
         {
-            WriteJobs(StoredJob(4, TestEnv.Database));
-            FormCfg f = Loaded();
-            ListView list = Get<ListView>(f, "listViewJobs");
-            Assert.NotEqual(IntPtr.Zero, list.Handle);
-            list.Items[0].Selected = true;
+            FormCfg f = LoadedWithStoredJobSelected();
             Call(f, "toolStripButtonJobEdit_Click", null, EventArgs.Empty);
 
             // A bad port refuses the save; the stored FTP values are not checked in its place.

@@ -17,18 +17,25 @@ namespace BackEnd.Tests
             Assert.Equal(secret, new Crypto().DecryptString(enc));
         }
 
-        [Fact]
-        public void FtpChecksServerAndFolder()
+        /// <summary>FTPOps set to the test FTP server and its user.</summary>
+        static FTPOps TestFtp()
         {
             FTPOps ftp = new FTPOps();
-            string err;
-            Assert.False(ftp.VerificaServerFTP(out err));
-            Assert.Equal("FTP Server not set", err);
-
             ftp.ftpServer = TestEnv.FtpServer;
             ftp.ftpPort = TestEnv.FtpPort;
             ftp.ftpUser = TestEnv.FtpUser;
             ftp.ftpPassword = TestEnv.FtpPassword;
+            return ftp;
+        }
+
+        [Fact]
+        public void FtpChecksServerAndFolder()
+        {
+            string err;
+            Assert.False(new FTPOps().VerificaServerFTP(out err));
+            Assert.Equal("FTP Server not set", err);
+
+            FTPOps ftp = TestFtp();
             Assert.True(ftp.VerificaServerFTP(out err), err);
             ftp.folder = TestEnv.FtpFolder;
             Assert.True(ftp.CheckDirectory(out err), err);
@@ -42,15 +49,10 @@ namespace BackEnd.Tests
             string file = Path.Combine(TestEnv.NewFolder(), "Large.bk");
             using (FileStream f = File.Create(file))
                 f.SetLength((1L << 31) + 1);
-            FTPOps ftp = new FTPOps();
-            ftp.ftpServer = TestEnv.FtpServer;
-            ftp.ftpPort = TestEnv.FtpPort;
-            ftp.ftpUser = TestEnv.FtpUser;
-            ftp.ftpPassword = TestEnv.FtpPassword;
             string err;
             try
             {
-                Assert.True(ftp.SendFileOverFTP(file, out err), err);
+                Assert.True(TestFtp().SendFileOverFTP(file, out err), err);
                 Assert.Equal((1L << 31) + 1, new FileInfo(Path.Combine(TestEnv.FtpHome, "Large.bk")).Length);
             }
             finally

@@ -73,16 +73,15 @@ namespace System.ServiceProcess
 
         public void WaitForStatus(ServiceControllerStatus desiredStatus)
         {
-            while (Status != desiredStatus)
-                Thread.Sleep(250);
+            WaitForStatus(desiredStatus, TimeSpan.MaxValue);
         }
 
         public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
         {
-            DateTime end = DateTime.Now + timeout;
+            Stopwatch waited = Stopwatch.StartNew();
             while (Status != desiredStatus)
             {
-                if (DateTime.Now > end)
+                if (waited.Elapsed > timeout)
                     throw new TimeoutException("Service " + ServiceName + " did not reach the status " + desiredStatus + " in time.");
                 Thread.Sleep(250);
             }
