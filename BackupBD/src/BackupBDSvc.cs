@@ -167,7 +167,7 @@ namespace BackupBD
 			// reset new workers would return at once.
 			setEvent.Reset();
 
-			int sqlNrDatabaseLicense = LicenseData.chkNumberJobs();
+			int sqlNrJobsLicense = LicenseData.chkNumberJobs();
 			int sqlNrDatabasesLicense = LicenseData.chkNumberDatabases();
 			int nrDBsCopiate = 0;
 
@@ -199,16 +199,14 @@ namespace BackupBD
 			if (myJob.Items == null)
 				return;
 			Crypto MyCrypto = new Crypto();
-			int MaxPlanID = 0;
 			// The job count is capped by the value from chkNumberJobs. Extra jobs in the file are
 			// ignored.
-			for (int i = 0; i < myJob.Items.GetLength(0) && i < sqlNrDatabaseLicense; ++i)
+			for (int i = 0; i < myJob.Items.GetLength(0) && i < sqlNrJobsLicense; ++i)
 			{
 				JobType j = new JobType();
 
 				j.id = Convert.ToInt32(myJob.Items[i].id);
 				j.type = 1;
-				if (j.id > MaxPlanID) MaxPlanID = j.id;
 
 				j.sqlConnData.sqlServerName = myJob.Items[i].DatabaseServerName;
 				j.sqlConnData.sqlUserName = myJob.Items[i].DBUser;
@@ -310,10 +308,10 @@ namespace BackupBD
 					}
 					else
 					{
-                        var deci = tExact.Subtract(tNow);
+                        var tWait = tExact.Subtract(tNow);
 						// This waits for the remaining time, but wakes early and returns if the
 						// service is stopping.
-						ret = setEvent.WaitOne(deci, false);
+						ret = setEvent.WaitOne(tWait, false);
 						if(ret) return;
 						continue;
 					}

@@ -53,10 +53,10 @@ namespace BakSQLCfg
       this.toolStripBackup = new System.Windows.Forms.ToolStrip();
       this.toolStripButtonRunNow = new System.Windows.Forms.ToolStripButton();
       this.toolStripButtonSaveJob = new System.Windows.Forms.ToolStripButton();
-      this.groupBox3 = new System.Windows.Forms.GroupBox();
+      this.groupBoxEmail = new System.Windows.Forms.GroupBox();
       this.textBoxEMailTo = new System.Windows.Forms.TextBox();
       this.checkBoxEnableEmail = new System.Windows.Forms.CheckBox();
-      this.groupBox1 = new System.Windows.Forms.GroupBox();
+      this.groupBoxSaveTo = new System.Windows.Forms.GroupBox();
       this.label5 = new System.Windows.Forms.Label();
       this.label4 = new System.Windows.Forms.Label();
       this.label3 = new System.Windows.Forms.Label();
@@ -89,8 +89,8 @@ namespace BakSQLCfg
       this.toolStripConnDatabases.SuspendLayout();
       this.groupBoxSchedule.SuspendLayout();
       this.toolStripBackup.SuspendLayout();
-      this.groupBox3.SuspendLayout();
-      this.groupBox1.SuspendLayout();
+      this.groupBoxEmail.SuspendLayout();
+      this.groupBoxSaveTo.SuspendLayout();
       this.panelFTP.SuspendLayout();
       this.statusStripDetails.SuspendLayout();
       this.SuspendLayout();
@@ -281,8 +281,8 @@ namespace BakSQLCfg
       this.splitContainer2.Panel2.Controls.Add(this.label8);
       this.splitContainer2.Panel2.Controls.Add(this.groupBoxSchedule);
       this.splitContainer2.Panel2.Controls.Add(this.toolStripBackup);
-      this.splitContainer2.Panel2.Controls.Add(this.groupBox3);
-      this.splitContainer2.Panel2.Controls.Add(this.groupBox1);
+      this.splitContainer2.Panel2.Controls.Add(this.groupBoxEmail);
+      this.splitContainer2.Panel2.Controls.Add(this.groupBoxSaveTo);
       this.splitContainer2.Panel2.Enabled = false;
       this.splitContainer2.Size = new System.Drawing.Size(661, 403);
       this.splitContainer2.SplitterDistance = 220;
@@ -481,15 +481,15 @@ namespace BakSQLCfg
       this.toolStripButtonSaveJob.Text = "Save job";
       this.toolStripButtonSaveJob.Click += new System.EventHandler(this.toolStripButtonSaveJob_Click);
       // 
-      // groupBox3
+      // groupBoxEmail
       // 
-      this.groupBox3.Controls.Add(this.textBoxEMailTo);
-      this.groupBox3.Controls.Add(this.checkBoxEnableEmail);
-      this.groupBox3.Location = new System.Drawing.Point(15, 326);
-      this.groupBox3.Name = "groupBox3";
-      this.groupBox3.Size = new System.Drawing.Size(405, 50);
-      this.groupBox3.TabIndex = 10;
-      this.groupBox3.TabStop = false;
+      this.groupBoxEmail.Controls.Add(this.textBoxEMailTo);
+      this.groupBoxEmail.Controls.Add(this.checkBoxEnableEmail);
+      this.groupBoxEmail.Location = new System.Drawing.Point(15, 326);
+      this.groupBoxEmail.Name = "groupBoxEmail";
+      this.groupBoxEmail.Size = new System.Drawing.Size(405, 50);
+      this.groupBoxEmail.TabIndex = 10;
+      this.groupBoxEmail.TabStop = false;
       // 
       // textBoxEMailTo
       // 
@@ -511,25 +511,25 @@ namespace BakSQLCfg
       this.checkBoxEnableEmail.UseVisualStyleBackColor = true;
       this.checkBoxEnableEmail.Click += new System.EventHandler(this.checkBoxEnableEmail_Click);
       // 
-      // groupBox1
+      // groupBoxSaveTo
       // 
-      this.groupBox1.Controls.Add(this.label5);
-      this.groupBox1.Controls.Add(this.label4);
-      this.groupBox1.Controls.Add(this.label3);
-      this.groupBox1.Controls.Add(this.label2);
-      this.groupBox1.Controls.Add(this.label1);
-      this.groupBox1.Controls.Add(this.buttonBrowseFolder);
-      this.groupBox1.Controls.Add(this.textBox_LocalFolder);
-      this.groupBox1.Controls.Add(this.checkBox_FTPBackup);
-      this.groupBox1.Controls.Add(this.checkBox_EnableLocalFolderBak);
-      this.groupBox1.Controls.Add(this.shapeContainer1);
-      this.groupBox1.Controls.Add(this.panelFTP);
-      this.groupBox1.Location = new System.Drawing.Point(15, 70);
-      this.groupBox1.Name = "groupBox1";
-      this.groupBox1.Size = new System.Drawing.Size(405, 195);
-      this.groupBox1.TabIndex = 8;
-      this.groupBox1.TabStop = false;
-      this.groupBox1.Text = "Save to";
+      this.groupBoxSaveTo.Controls.Add(this.label5);
+      this.groupBoxSaveTo.Controls.Add(this.label4);
+      this.groupBoxSaveTo.Controls.Add(this.label3);
+      this.groupBoxSaveTo.Controls.Add(this.label2);
+      this.groupBoxSaveTo.Controls.Add(this.label1);
+      this.groupBoxSaveTo.Controls.Add(this.buttonBrowseFolder);
+      this.groupBoxSaveTo.Controls.Add(this.textBox_LocalFolder);
+      this.groupBoxSaveTo.Controls.Add(this.checkBox_FTPBackup);
+      this.groupBoxSaveTo.Controls.Add(this.checkBox_EnableLocalFolderBak);
+      this.groupBoxSaveTo.Controls.Add(this.shapeContainer1);
+      this.groupBoxSaveTo.Controls.Add(this.panelFTP);
+      this.groupBoxSaveTo.Location = new System.Drawing.Point(15, 70);
+      this.groupBoxSaveTo.Name = "groupBoxSaveTo";
+      this.groupBoxSaveTo.Size = new System.Drawing.Size(405, 195);
+      this.groupBoxSaveTo.TabIndex = 8;
+      this.groupBoxSaveTo.TabStop = false;
+      this.groupBoxSaveTo.Text = "Save to";
       // 
       // label5
       // 
@@ -746,7 +746,7 @@ namespace BakSQLCfg
       this.MainMenuStrip = this.menuStrip1;
       this.Name = "FormCfg";
       this.Text = "BakSQL-OverFTP";
-      this.Load += new System.EventHandler(this.FormCfg1_Load);
+      this.Load += new System.EventHandler(this.FormCfg_Load);
       this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormCfg_FormClosing);
       this.menuStrip1.ResumeLayout(false);
       this.menuStrip1.PerformLayout();
@@ -767,10 +767,10 @@ namespace BakSQLCfg
       this.groupBoxSchedule.PerformLayout();
       this.toolStripBackup.ResumeLayout(false);
       this.toolStripBackup.PerformLayout();
-      this.groupBox3.ResumeLayout(false);
-      this.groupBox3.PerformLayout();
-      this.groupBox1.ResumeLayout(false);
-      this.groupBox1.PerformLayout();
+      this.groupBoxEmail.ResumeLayout(false);
+      this.groupBoxEmail.PerformLayout();
+      this.groupBoxSaveTo.ResumeLayout(false);
+      this.groupBoxSaveTo.PerformLayout();
       this.panelFTP.ResumeLayout(false);
       this.panelFTP.PerformLayout();
       this.statusStripDetails.ResumeLayout(false);
@@ -784,11 +784,11 @@ namespace BakSQLCfg
     private System.Windows.Forms.SplitContainer splitContainer2;
     private System.Windows.Forms.ToolStrip toolStripJobs;
     private System.Windows.Forms.ToolStrip toolStripConnDatabases;
-    private System.Windows.Forms.GroupBox groupBox3;
+    private System.Windows.Forms.GroupBox groupBoxEmail;
     private System.Windows.Forms.TextBox textBoxEMailTo;
     private System.Windows.Forms.CheckBox checkBoxEnableEmail;
     private System.Windows.Forms.CheckBox checkBox_FTPBackup;
-    private System.Windows.Forms.GroupBox groupBox1;
+    private System.Windows.Forms.GroupBox groupBoxSaveTo;
     private System.Windows.Forms.Button buttonBrowseFolder;
     private System.Windows.Forms.TextBox textBox_LocalFolder;
     private System.Windows.Forms.CheckBox checkBox_EnableLocalFolderBak;

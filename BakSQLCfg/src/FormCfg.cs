@@ -558,7 +558,7 @@ namespace BakSQLCfg
 
     }
 
-    private void FormCfg1_Load(object sender, EventArgs e)
+    private void FormCfg_Load(object sender, EventArgs e)
     {
       if (!LicenseData.chkSign())
       {
@@ -1063,8 +1063,8 @@ namespace BakSQLCfg
         // editing groups, so only Run Now stays active.
         splitContainer2.Panel1.Enabled = false;
         splitContainer2.Panel2.Enabled = true;
-        groupBox1.Enabled = false;
-        groupBox3.Enabled = false;
+        groupBoxSaveTo.Enabled = false;
+        groupBoxEmail.Enabled = false;
         groupBoxSchedule.Enabled = false;
         toolStripButtonSaveJob.Enabled = false;
         toolStripButtonRunNow.Enabled = true;
@@ -1080,8 +1080,8 @@ namespace BakSQLCfg
         splitContainer2.Panel1.Enabled = true;
         toolStripButtonConnectSrv.Enabled = false;
         toolStripButtonDisconnectSrv.Enabled = false;
-        groupBox1.Enabled = true;
-        groupBox3.Enabled = true;
+        groupBoxSaveTo.Enabled = true;
+        groupBoxEmail.Enabled = true;
         groupBoxSchedule.Enabled = true;
         toolStripButtonSaveJob.Enabled = true;
         toolStripButtonRunNow.Enabled = true;
@@ -1097,8 +1097,8 @@ namespace BakSQLCfg
         splitContainer2.Panel1.Enabled = true;
         toolStripButtonConnectSrv.Enabled = true;
         toolStripButtonDisconnectSrv.Enabled = true;
-        groupBox1.Enabled = true;
-        groupBox3.Enabled = true;
+        groupBoxSaveTo.Enabled = true;
+        groupBoxEmail.Enabled = true;
         groupBoxSchedule.Enabled = true;
         toolStripButtonSaveJob.Enabled = true;
         toolStripButtonRunNow.Enabled = true;
