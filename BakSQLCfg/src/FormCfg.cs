@@ -405,19 +405,19 @@ namespace BakSQLCfg
       // Monday, Wednesday and Friday give 1+4+16=21. A value of 0 means no day is chosen.
       crJob.schedule = 0;
       if (checkBoxMon.Checked)
-        crJob.schedule |= 1;//LUN
+        crJob.schedule |= (int)DaySchedule.Monday;
       if (checkBoxTue.Checked)
-        crJob.schedule |= 2;//MAR
+        crJob.schedule |= (int)DaySchedule.Tuesday;
       if (checkBoxWed.Checked)
-        crJob.schedule |= 4;//MIE
+        crJob.schedule |= (int)DaySchedule.Wednesday;
       if (checkBoxThu.Checked)
-        crJob.schedule |= 8;//JOI
+        crJob.schedule |= (int)DaySchedule.Thursday;
       if (checkBoxFri.Checked)
-        crJob.schedule |= 16;//VIN
+        crJob.schedule |= (int)DaySchedule.Friday;
       if (checkBoxSat.Checked)
-        crJob.schedule |= 32;//SAM
+        crJob.schedule |= (int)DaySchedule.Saturday;
       if (checkBoxSun.Checked)
-        crJob.schedule |= 64;//DUM
+        crJob.schedule |= (int)DaySchedule.Sunday;
 
       // The whole picker value is stored, but only its hour and minute are written out and read
       // back.
@@ -815,13 +815,13 @@ namespace BakSQLCfg
       }
       // Decodes the same weekday bits that CompleteazaValoriStructura writes, so both places must
       // use the same values.
-      checkBoxMon.Checked = ((crJob.schedule & 1) == 0) ? false : true;
-      checkBoxTue.Checked = ((crJob.schedule & 2) == 0) ? false : true;
-      checkBoxWed.Checked = ((crJob.schedule & 4) == 0) ? false : true;
-      checkBoxThu.Checked = ((crJob.schedule & 8) == 0) ? false : true;
-      checkBoxFri.Checked = ((crJob.schedule & 16) == 0) ? false : true;
-      checkBoxSat.Checked = ((crJob.schedule & 32) == 0) ? false : true;
-      checkBoxSun.Checked = ((crJob.schedule & 64) == 0) ? false : true;
+      checkBoxMon.Checked = (crJob.schedule & (int)DaySchedule.Monday) != 0;
+      checkBoxTue.Checked = (crJob.schedule & (int)DaySchedule.Tuesday) != 0;
+      checkBoxWed.Checked = (crJob.schedule & (int)DaySchedule.Wednesday) != 0;
+      checkBoxThu.Checked = (crJob.schedule & (int)DaySchedule.Thursday) != 0;
+      checkBoxFri.Checked = (crJob.schedule & (int)DaySchedule.Friday) != 0;
+      checkBoxSat.Checked = (crJob.schedule & (int)DaySchedule.Saturday) != 0;
+      checkBoxSun.Checked = (crJob.schedule & (int)DaySchedule.Sunday) != 0;
 
       dateTimePickerHour.Value = crJob.timeSchedule;
     }
@@ -1128,7 +1128,6 @@ namespace BakSQLCfg
       try
       {
         // Reading the status throws when the service is not installed.
-        string status = sc.Status.ToString();
         // First makes sure the service is stopped, waiting for a stop already under way. An error
         // here is kept but not shown, and the start attempt still runs.
         if (sc.Status != ServiceControllerStatus.Stopped)
@@ -1190,7 +1189,7 @@ namespace BakSQLCfg
       // The service reads the job file only when it starts, so changes made here take effect after
       // a restart.
       if(MessageBox.Show("If you made backup jobs changes it is necessary to restart the service\r\nDo you want to restart the service", 
-                                "BakSQL-OverFTP",MessageBoxButtons.YesNo,MessageBoxIcon.Question)==DialogResult.Yes)
+                                titleMsgBox,MessageBoxButtons.YesNo,MessageBoxIcon.Question)==DialogResult.Yes)
         restartServiceToolStripMenuItem_Click(this, null);
 
     }

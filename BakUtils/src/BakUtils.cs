@@ -13,7 +13,6 @@ using System.Data.OleDb;
 using System.ComponentModel;
 using Microsoft.Win32;
 using System.Net;
-using System.Diagnostics;
 using System.Threading;
 using System.Security.Cryptography;
 
