@@ -47,7 +47,7 @@ namespace BackEnd.Tests
             File.WriteAllText(Path.Combine(dir, "BackupJobs.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<JobElement />");
             Directory.SetCurrentDirectory(dir);
             ServiceBakBD service = new ServiceBakBD();
-            typeof(ServiceBakBD).GetMethod("LoadJobs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
+            CfgTests.Call(service, "LoadJobs");
             Assert.Empty(CfgTests.Get<System.Collections.Generic.List<System.Threading.Thread>>(service, "listThreads"));
         }
     }
